@@ -131,7 +131,7 @@ public class Cleaner : MonoBehaviour
         dir += (Vector3)RotationManager.force;
 
         bool rightSide = dir.x > 0;
-        if (sRenderer.flipX != rightSide && !(dir.magnitude < 0.02f))
+        if (sRenderer.flipX != rightSide && dir.magnitude >= 0.02f)
         {
             sRenderer.flipX = rightSide;
         }

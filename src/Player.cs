@@ -26,7 +26,7 @@ public class Player : MonoBehaviour
             Vector2 vec = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
             vec += RotationManager.force;
             bool rightSide = vec.x > 0;
-            if (sRenderer.flipX != rightSide && !(vec.magnitude < 0.02f))
+            if (sRenderer.flipX != rightSide && vec.magnitude >= 0.02f)
             {
                 sRenderer.flipX = rightSide;
             }
