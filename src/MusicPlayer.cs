@@ -13,10 +13,9 @@ public class MusicPlayer : MonoBehaviour
         {
             source = GetComponent<AudioSource>();
         }
-        int whichMusic;
         while (true)
         {
-            whichMusic = Random.Range(0, musics.Length);
+            int whichMusic = Random.Range(0, musics.Length);
             source.PlayOneShot(musics[whichMusic]);
             yield return new WaitForSeconds(times[whichMusic]);
         }
